@@ -167,7 +167,7 @@ public class Manager : MonoBehaviour {
             // spawn.
             EmptyTile.RemoveAt(index);
         }
-        if (bgMusic)
+        if (bgMusic && !backgroundMusic.isPlaying)
         {
             playMusic();
         }

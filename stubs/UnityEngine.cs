@@ -204,12 +204,22 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour { }
 
-    /// <summary>The speaker's stand-in: prints what the source does.</summary>
+    /// <summary>The speaker's stand-in: prints what the source does. A clip never ends here.</summary>
     public class AudioSource : Behaviour
     {
-        public void Play() => Console.WriteLine("(sound) " + gameObject.name + " plays");
+        public bool isPlaying { get; private set; }
 
-        public void Stop() => Console.WriteLine("(sound) " + gameObject.name + " stops");
+        public void Play()
+        {
+            isPlaying = true;
+            Console.WriteLine("(sound) " + gameObject.name + " plays");
+        }
+
+        public void Stop()
+        {
+            isPlaying = false;
+            Console.WriteLine("(sound) " + gameObject.name + " stops");
+        }
     }
 
     /// <summary>
