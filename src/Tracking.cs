@@ -37,13 +37,13 @@ public class Tracking : MonoBehaviour {
 	void Awake () {
         ins = this;
 
-        if (PlayerPrefs.HasKey("HighScore"))
+        if (!PlayerPrefs.HasKey("HighScore"))
         {
-            PlayerPrefs.SetInt("Highscore", 0);
+            PlayerPrefs.SetInt("HighScore", 0);
         }
 
         ScoreText.text = "0";
-        // PlayerPrefs.GetInt returns 0 when the key is missing, so a first run shows 0.
+        // A first run finds no key and stores 0 above, so it shows 0.
         HighScoreText.text = PlayerPrefs.GetInt("HighScore").ToString();
 
 
