@@ -51,7 +51,6 @@ public class AutoGridLayout : GridLayoutGroup
         float parentHeight = rectTransform.rect.height - (rowCount - 1) * spacing.y - (padding.top + padding.bottom);
         float parentWidth = rectTransform.rect.width - (columnCount - 1) * spacing.x - (padding.right + padding.left);
 
-        Vector2 cellSize = new Vector2(parentWidth / columnCount, parentHeight / rowCount);
-        this.cellSize = cellSize;
+        cellSize = new Vector2(parentWidth / columnCount, parentHeight / rowCount);
     }
 }
